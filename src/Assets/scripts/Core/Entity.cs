@@ -85,7 +85,7 @@ public class Entity : MonoBehaviour
 
 	public void OnDead()
 	{
-
+		SetEnabled(false);
 	}
 
 	public void SetEnabled( bool e )
