@@ -113,6 +113,7 @@ public class GameTests
 	[Fact]
 	public void RoundStartPlacesItemsApartAndBasesOnALocation()
 	{
+		UnityEngine.Random.InitState(2);
 		Scene scene = Scene.Build();
 		Run(1);
 		Bounds arena = GameObject.FindGameObjectWithTag("Background").GetComponent<Collider2D>().bounds;
