@@ -144,8 +144,7 @@ namespace UnityEngine
 		// Roda o IEnumerator do próprio script até o primeiro yield; o resto segue nos quadros
 		public void StartCoroutine(string methodName)
 		{
-			MethodInfo method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			Engine.Resume(new Engine.Routine { body = (IEnumerator)method.Invoke(this, null) });
+			Engine.Resume(new Engine.Routine { body = (IEnumerator)Engine.Call(this, methodName) });
 		}
 	}
 
@@ -206,10 +205,11 @@ namespace UnityEngine
 			routines.Add(r);
 		}
 
-		static void Call(MonoBehaviour script, string name)
+		// Método do próprio script, privado também; nada quando não existe
+		internal static object Call(MonoBehaviour script, string name)
 		{
 			MethodInfo method = script.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			if(method != null) method.Invoke(script, null);
+			return method == null ? null : method.Invoke(script, null);
 		}
 	}
 
