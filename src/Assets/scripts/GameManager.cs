@@ -49,13 +49,8 @@ public class GameManager : MonoBehaviour
 
 	// Executado quando o tempo acaba
 	void FinalTime() {
-		Collector b1 = Base1.GetComponent<Collector>();
-		int b1i = Base1.GetComponent<Collector>().Itens.Count;
-		int b1c = Base1.GetComponent<Collector>().Capacity;
-		float b1p = (float)Base1.GetComponent<Collector>().Itens.Count / (float)Base1.GetComponent<Collector>().Capacity;
-
-		Player1.GetComponent<Entity>().ApplyHitPointsPercentage(1f - ((float)Base1.GetComponent<Collector>().Itens.Count / (float)Base1.GetComponent<Collector>().Capacity));
-		Player2.GetComponent<Entity>().ApplyHitPointsPercentage(1f - ((float)Base2.GetComponent<Collector>().Itens.Count / (float)Base2.GetComponent<Collector>().Capacity));
+		Player1.GetComponent<Entity>().ApplyHitPointsPercentage(1f - ((float)Base1.GetComponent<Collector>().Itens.Count / Base1.GetComponent<Collector>().Capacity));
+		Player2.GetComponent<Entity>().ApplyHitPointsPercentage(1f - ((float)Base2.GetComponent<Collector>().Itens.Count / Base2.GetComponent<Collector>().Capacity));
 
 		// Animação de reset
 		AnimationFinalTime();
