@@ -74,8 +74,7 @@ public class Entity : MonoBehaviour
 
 	public void ApplyHitPointsPercentage( float percent ) 
 	{
-		float val = MaxHitPoints * percent / 1f;
-		ApplyHitPoints( val );
+		ApplyHitPoints( MaxHitPoints * percent );
 	}
 
 	public void ApplyBonus()
