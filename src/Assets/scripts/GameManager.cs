@@ -156,17 +156,15 @@ public class GameManager : MonoBehaviour
 
 		// Posição player 1
 		BaseLocation random = BaseLocations[ UnityEngine.Random.Range(0, BaseLocations.Count) ];
-		Transform pp1 = Player1.transform;
 		Vector3 pb1 = random.p1Position.transform.position;
 		Base1.transform.position = pb1;
-		pp1.position = pb1;
+		Player1.transform.position = pb1;
 
 		// Posição player 2
 		random = BaseLocations[ UnityEngine.Random.Range(0, BaseLocations.Count) ];
-		Transform pp2 = Player2.transform;
 		Vector3 pb2 = random.p2Position.transform.position;
 		Base2.transform.position = pb2;
-		pp2.position = pb2;
+		Player2.transform.position = pb2;
 	}
 
 }
